@@ -1,0 +1,6 @@
+namespace GroceryStoredal
+{
+    public class Class1
+    {
+    }
+}
