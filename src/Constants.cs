@@ -82,6 +82,8 @@ namespace GroceryStoredal
         public string loadProductbyPrice = "sp_load_ProductByPrice";
         public string loadProductbyBrandName = "sp_Find_ProductByManufacturer";
         public string loadProductbyPincode = "sp_Find_ProductByPincode";
+        public string FindSingleProduct = "sp_Find_SingleProductDetails";
+        public string FindPincode = "sp_Find_Pincode";
         public string searchproduct = "sp_Search_TellaVan";
         public string FindAllProduct = "sp_ManageProductAdmin";
 

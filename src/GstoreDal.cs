@@ -58,13 +58,11 @@ namespace GroceryStoredal
         {
             ProcStatus p = new ProcStatus();
             Constants c = new Constants();
-            // The pincode is passed through the AddCategory procedure under @Catname, so the
-            // behaviour depends on that procedure rather than on this method's name.
-            SqlCommand cmd = new SqlCommand(c.AddCategory, conn);
+            SqlCommand cmd = new SqlCommand(c.FindPincode, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             SqlParameter parameterStatus;
 
-            cmd.Parameters.Add(new SqlParameter("@Catname", SqlDbType.VarChar)).Value = Pincode;
+            cmd.Parameters.Add(new SqlParameter("@Pincode", SqlDbType.VarChar)).Value = Pincode;
             parameterStatus = cmd.Parameters.Add("@status", SqlDbType.Int);
             parameterStatus.Direction = ParameterDirection.Output;
             SqlDataAdapter sda = new SqlDataAdapter();

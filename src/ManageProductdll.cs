@@ -13,7 +13,7 @@ namespace GroceryStoredal
             /// Unlike the other methods, this one opens and closes the connection itself, so the
             /// caller must pass it closed.
             /// </summary>
-            public static int UploadProductExceldal(string FilePath, string Extension, string isHDR, string CommandText, string tablename, SqlConnection conn)
+            public static int UploadProductExceldal(string SheetName, string FilePath, string isHDR, string CommandText, string tablename, SqlConnection conn)
            {
 
 
@@ -24,8 +24,8 @@ namespace GroceryStoredal
                cmd.CommandType = CommandType.StoredProcedure;
                // The parameters are bound by name, so their order here does not matter to the
                // procedure.
-               cmd.Parameters.Add("@SheetName", SqlDbType.VarChar).Value = FilePath;
-               cmd.Parameters.Add("@FilePath", SqlDbType.VarChar).Value = Extension;
+               cmd.Parameters.Add("@SheetName", SqlDbType.VarChar).Value = SheetName;
+               cmd.Parameters.Add("@FilePath", SqlDbType.VarChar).Value = FilePath;
                cmd.Parameters.Add("@HDR", SqlDbType.VarChar).Value = isHDR;
                cmd.Parameters.Add("@TableName", SqlDbType.VarChar).Value = tablename;
                SqlParameter param = cmd.Parameters.Add("@status", SqlDbType.Int);
@@ -106,23 +106,23 @@ namespace GroceryStoredal
                cmd.Parameters.Add("@ProCat_Id", SqlDbType.Int).Value = CatId;
                // Zero means "no bound" and is sent as NULL. A real price bound of 0 therefore
                // cannot be expressed.
-               if (max == 0)
+               if (min == 0)
                {
                    cmd.Parameters.Add("@Start", SqlDbType.Int).Value = DBNull.Value;
                }
                else
                {
-                   cmd.Parameters.Add("@Start", SqlDbType.Int).Value = max;
+                   cmd.Parameters.Add("@Start", SqlDbType.Int).Value = min;
                }
-               // Each bound is converted separately. With max 0 and min 100, only @End receives a
+               // Each bound is converted separately. With min 100 and max 0, only @Start receives a
                // value.
-               if (min == 0)
+               if (max == 0)
                {
                    cmd.Parameters.Add("@End", SqlDbType.Int).Value = DBNull.Value;
                }
                else
                {
-                   cmd.Parameters.Add("@End", SqlDbType.Int).Value = min;
+                   cmd.Parameters.Add("@End", SqlDbType.Int).Value = max;
                }
                SqlParameter param = cmd.Parameters.Add("@status", SqlDbType.Int);
                param.Direction = ParameterDirection.Output;
@@ -190,7 +190,7 @@ namespace GroceryStoredal
                ProcStatus ret = new ProcStatus();
                Constants ObjCon = new Constants();
 
-               SqlCommand cmd = new SqlCommand(ObjCon.loadProductbyPrice, conn);
+               SqlCommand cmd = new SqlCommand(ObjCon.FindSingleProduct, conn);
                cmd.CommandType = CommandType.StoredProcedure;
                cmd.Parameters.Add("@Product_Id", SqlDbType.Int).Value = ProductId;
                SqlParameter param = cmd.Parameters.Add("@status", SqlDbType.Int);
