@@ -52,11 +52,7 @@ namespace GroceryStoredal
         public string UpdatePlan = "sp_Update_Plan";
         public string DeletePlan = "sp_Delete_Plan";
         public string verifySubscription = "sp_Verify_Subscription";
-        /// <summary>
-        /// ApplySubscription is an empty string. A SqlCommand built from it as a stored procedure
-        /// fails when it is executed, because there is no procedure name to run.
-        /// </summary>
-        public string ApplySubscription = "";
+        public string ApplySubscription = "sp_InsertVendor_Subscription";
 
         public string UpdateVendorSubscription = "sp_UpdateVendor_Subscription";
         public string ApplyCouponValue = "sp_Get_Coupon_Value";
