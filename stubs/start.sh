@@ -22,9 +22,9 @@ if ! su postgres -c "$bin/pg_ctl -D $data status" >/dev/null 2>&1; then
 fi
 
 pidfile=/tmp/grocerystore-standin.pid
-if [ -f "$pidfile" ]; then
-    kill "$(cat "$pidfile")" 2>/dev/null || true
-    rm -f "$pidfile"
+pid=$(cat "$pidfile" 2>/dev/null || true)
+if [ -n "$pid" ] && grep -q SqlServer.dll "/proc/$pid/cmdline" 2>/dev/null; then
+    kill "$pid"
     while (echo >"/dev/tcp/127.0.0.1/$tdsport") 2>/dev/null; do sleep 0.2; done
 fi
 psql="psql -h 127.0.0.1 -p $pgport -U postgres -v ON_ERROR_STOP=1 -q"

@@ -45,6 +45,7 @@ namespace GroceryStoredal.Tests
             Assert.Equal(2, ManageProductdll.UploadProductExceldal("Products", workbook, "YES", "sp_Import_Xlsx", "product_upload", Db.Connection()));
             Assert.Equal(3, ManageProductdll.UploadProductExceldal("Products", workbook, "NO", "sp_Import_Xlsx", "product_upload", Db.Connection()));
             File.Delete(workbook);
+            Assert.Throws<System.Data.SqlClient.SqlException>(() => ManageProductdll.UploadProductExceldal("Products", workbook, "YES", "sp_Import_Xlsx", "product_upload", Db.Connection()));
         }
 
         [Fact]

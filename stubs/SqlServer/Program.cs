@@ -106,9 +106,23 @@ sealed class TdsSession(TcpClient client, NpgsqlDataSource pg)
 
     byte[] Rpc(byte[] data)
     {
+        string proc = "";
+        try
+        {
+            var ps = ReadRequest(data, out proc);
+            return Tokens(w => Call(w, proc, ps));
+        }
+        catch (Exception e)
+        {
+            return Tokens(w => Error(w, e.Message, proc));
+        }
+    }
+
+    static List<RpcParam> ReadRequest(byte[] data, out string proc)
+    {
         var r = new BinaryReader(new MemoryStream(data));
         r.BaseStream.Position = r.ReadUInt32();
-        string proc = Encoding.Unicode.GetString(r.ReadBytes(r.ReadUInt16() * 2));
+        proc = Encoding.Unicode.GetString(r.ReadBytes(r.ReadUInt16() * 2));
         r.ReadUInt16();
         var ps = new List<RpcParam>();
         while (r.BaseStream.Position < data.Length)
@@ -126,14 +140,7 @@ sealed class TdsSession(TcpClient client, NpgsqlDataSource pg)
             var typeInfo = r.ReadBytes((int)(end - start));
             ps.Add(new RpcParam(name, status, type, max, typeInfo, ReadValue(r, type, max)));
         }
-        try
-        {
-            return Tokens(w => Call(w, proc, ps));
-        }
-        catch (Exception e) when (e is PostgresException or InvalidOperationException)
-        {
-            return Tokens(w => Error(w, e.Message, proc));
-        }
+        return ps;
     }
 
     void Call(BinaryWriter w, string proc, List<RpcParam> ps)
