@@ -6,10 +6,9 @@ CREATE PROCEDURE sp_verifyadminprofile(loginid varchar, passwrd varchar,
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM admin_profile a WHERE a.login_id = loginid AND a.password = passwrd)
-        THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT a.admin_id, a.login_id, a.admin_name FROM admin_profile a
+    OPEN result SCROLL FOR SELECT a.admin_id, a.login_id, a.admin_name FROM admin_profile a
         WHERE a.login_id = loginid AND a.password = passwrd;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_contactus(name varchar, email varchar, phoneno varchar, feedback varchar,

@@ -26,10 +26,9 @@ CREATE PROCEDURE sp_verifyuserprofile(userid varchar, cust_pass varchar,
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer c WHERE c.email = userid AND c.password = cust_pass)
-        THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT c.cust_id, c.email, c.first_name, c.last_name, c.mobile, c.city, c.pincode
+    OPEN result SCROLL FOR SELECT c.cust_id, c.email, c.first_name, c.last_name, c.mobile, c.city, c.pincode
         FROM customer c WHERE c.email = userid AND c.password = cust_pass;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_customerdetails(userid int, INOUT status int DEFAULT NULL,
@@ -37,10 +36,10 @@ CREATE PROCEDURE sp_find_customerdetails(userid int, INOUT status int DEFAULT NU
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer c WHERE c.cust_id = userid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT c.cust_id, c.first_name, c.last_name, c.email, c.mobile, c.alt_mobile,
+    OPEN result SCROLL FOR SELECT c.cust_id, c.first_name, c.last_name, c.email, c.mobile, c.alt_mobile,
             c.address_type, c.address1, c.address2, c.address3, c.city, c.state, c.pincode, c.country
         FROM customer c WHERE c.cust_id = userid;
+    status := cursor_status(result);
     OPEN addresses FOR SELECT a.address_id, a.address_type, a.address1, a.address2, a.address3,
             a.city, a.state, a.pincode, a.country
         FROM customer_address a WHERE a.cust_id = userid ORDER BY a.address_id;
@@ -98,10 +97,10 @@ CREATE PROCEDURE sp_find_customeraddress_byid(addid int, INOUT status int DEFAUL
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer_address a WHERE a.address_id = addid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT a.address_id, a.cust_id, a.address_type, a.address1, a.address2,
+    OPEN result SCROLL FOR SELECT a.address_id, a.cust_id, a.address_type, a.address1, a.address2,
             a.address3, a.city, a.state, a.pincode, a.country
         FROM customer_address a WHERE a.address_id = addid;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_userchangepassword(custid int, oldpwd varchar, newpwd varchar,
@@ -117,7 +116,7 @@ CREATE PROCEDURE sp_recover_customer_password(email varchar, INOUT status int DE
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer c WHERE c.email = email) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT c.first_name, c.last_name, c.email, c.password
+    OPEN result SCROLL FOR SELECT c.first_name, c.last_name, c.email, c.password
         FROM customer c WHERE c.email = email;
+    status := cursor_status(result);
 END $$;

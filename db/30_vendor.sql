@@ -41,21 +41,20 @@ CREATE PROCEDURE sp_verifyvendorprofile(email varchar, txt_passwrd varchar,
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM vendor v WHERE v.email = email AND v.password = txt_passwrd AND v.is_active)
-        THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT v.vendor_id, v.email, v.first_name, v.last_name, v.business_type
+    OPEN result SCROLL FOR SELECT v.vendor_id, v.email, v.first_name, v.last_name, v.business_type
         FROM vendor v WHERE v.email = email AND v.password = txt_passwrd AND v.is_active;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_retrieve_vendorprofiledetails(vendorid int, INOUT status int DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM vendor v WHERE v.vendor_id = vendorid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT v.vendor_id, v.email, v.first_name, v.last_name, v.mobile, v.alt_mobile,
+    OPEN result SCROLL FOR SELECT v.vendor_id, v.email, v.first_name, v.last_name, v.mobile, v.alt_mobile,
             v.fax, v.website_url, v.logo_url, v.address1, v.address2, v.address3, v.city, v.state,
             v.zip, v.country, v.business_type, v.is_active
         FROM vendor v WHERE v.vendor_id = vendorid;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_updatevendorprofile(firstname varchar, lastname varchar, vendoremail varchar,

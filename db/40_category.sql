@@ -43,53 +43,49 @@ CREATE PROCEDURE sp_find_product_category(adminid int, INOUT status int DEFAULT 
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM category) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT c.cat_id, c.cat_name, c.cat_type, c.is_active FROM category c ORDER BY c.cat_id;
+    OPEN result SCROLL FOR SELECT c.cat_id, c.cat_name, c.cat_type, c.is_active FROM category c ORDER BY c.cat_id;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_subproduct_category(procategid int, INOUT status int DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM sub_category s WHERE s.cat_id = procategid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT s.sub_cat_id, s.cat_id, s.sub_cat_name, s.sub_cat_type, s.is_active
+    OPEN result SCROLL FOR SELECT s.sub_cat_id, s.cat_id, s.sub_cat_name, s.sub_cat_type, s.is_active
         FROM sub_category s WHERE s.cat_id = procategid ORDER BY s.sub_cat_id;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_subproduct_categoryedit(procategid int, subprocategid int,
     INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM sub_category s
-                                WHERE s.cat_id = procategid AND s.sub_cat_id = subprocategid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT s.sub_cat_id, s.cat_id, c.cat_name, s.sub_cat_name, s.sub_cat_type, s.is_active
+    OPEN result SCROLL FOR SELECT s.sub_cat_id, s.cat_id, c.cat_name, s.sub_cat_name, s.sub_cat_type, s.is_active
         FROM sub_category s JOIN category c ON c.cat_id = s.cat_id
         WHERE s.cat_id = procategid AND s.sub_cat_id = subprocategid;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_child_category(procategid int, prosubcategid int,
     INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM sub_sub_category s
-                                WHERE s.cat_id = procategid AND s.sub_cat_id = prosubcategid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT s.sub_sub_cat_id, s.cat_id, s.sub_cat_id, s.sub_sub_cat_name, s.sub_sub_cat_type, s.is_active
+    OPEN result SCROLL FOR SELECT s.sub_sub_cat_id, s.cat_id, s.sub_cat_id, s.sub_sub_cat_name, s.sub_sub_cat_type, s.is_active
         FROM sub_sub_category s WHERE s.cat_id = procategid AND s.sub_cat_id = prosubcategid
         ORDER BY s.sub_sub_cat_id;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_subsub_categorydetails(procategid int, prosubcategid int,
     prosubsubcategid int, INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM sub_sub_category s WHERE s.cat_id = procategid
-                                AND s.sub_cat_id = prosubcategid AND s.sub_sub_cat_id = prosubsubcategid)
-        THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT s.sub_sub_cat_id, s.cat_id, c.cat_name, s.sub_cat_id, b.sub_cat_name,
+    OPEN result SCROLL FOR SELECT s.sub_sub_cat_id, s.cat_id, c.cat_name, s.sub_cat_id, b.sub_cat_name,
             s.sub_sub_cat_name, s.sub_sub_cat_type, s.is_active
         FROM sub_sub_category s JOIN category c ON c.cat_id = s.cat_id
             JOIN sub_category b ON b.sub_cat_id = s.sub_cat_id
         WHERE s.cat_id = procategid AND s.sub_cat_id = prosubcategid AND s.sub_sub_cat_id = prosubsubcategid;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_update_pro_category(pcat_id bigint, catname varchar, cattype varchar,
@@ -149,8 +145,8 @@ CREATE PROCEDURE sp_find_variant_unit(v_id int, INOUT status int DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM variant_unit u WHERE u.variant_id = v_id) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT u.unit_id, u.variant_id, v.variant_name, u.unit_name
+    OPEN result SCROLL FOR SELECT u.unit_id, u.variant_id, v.variant_name, u.unit_name
         FROM variant_unit u JOIN variant v ON v.variant_id = u.variant_id
         WHERE u.variant_id = v_id ORDER BY u.unit_id;
+    status := cursor_status(result);
 END $$;

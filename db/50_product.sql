@@ -21,15 +21,12 @@ CREATE PROCEDURE sp_manageproductadmin(adminid int, pcid varchar DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.* FROM product p
+    OPEN result SCROLL FOR SELECT p.* FROM product p
         WHERE (nullif(pcid, '') IS NULL OR p.cat_id = pcid::int)
           AND (nullif(spid, '') IS NULL OR p.sub_cat_id = spid::int)
           AND (nullif(sspid, '') IS NULL OR p.sub_sub_cat_id = sspid::int)
         ORDER BY p.product_id;
-    status := CASE WHEN EXISTS (SELECT 1 FROM product p
-        WHERE (nullif(pcid, '') IS NULL OR p.cat_id = pcid::int)
-          AND (nullif(spid, '') IS NULL OR p.sub_cat_id = spid::int)
-          AND (nullif(sspid, '') IS NULL OR p.sub_sub_cat_id = sspid::int)) THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_update_productdetails(adminid int, pid int, pname varchar, productdesc varchar,
@@ -66,28 +63,23 @@ CREATE PROCEDURE sp_find_productbycategory(procategid int, prosubcategid int, pr
     INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.* FROM product p
+    OPEN result SCROLL FOR SELECT p.* FROM product p
         WHERE p.is_visible AND p.cat_id = procategid
           AND (prosubcategid IS NULL OR p.sub_cat_id = prosubcategid)
           AND (prosubsubcategid IS NULL OR p.sub_sub_cat_id = prosubsubcategid)
         ORDER BY p.product_id;
-    status := CASE WHEN EXISTS (SELECT 1 FROM product p
-        WHERE p.is_visible AND p.cat_id = procategid
-          AND (prosubcategid IS NULL OR p.sub_cat_id = prosubcategid)
-          AND (prosubsubcategid IS NULL OR p.sub_sub_cat_id = prosubsubcategid)) THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_load_productbyprice(procat_id int, start int, "end" int,
     INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.* FROM product p
+    OPEN result SCROLL FOR SELECT p.* FROM product p
         WHERE p.is_visible AND p.cat_id = procat_id
           AND (start IS NULL OR p.mrp >= start) AND ("end" IS NULL OR p.mrp <= "end")
         ORDER BY p.mrp, p.product_id;
-    status := CASE WHEN EXISTS (SELECT 1 FROM product p
-        WHERE p.is_visible AND p.cat_id = procat_id
-          AND (start IS NULL OR p.mrp >= start) AND ("end" IS NULL OR p.mrp <= "end")) THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;
 
 -- Category ids of 0 and a NULL bound, brand or pincode mean "any".
@@ -96,7 +88,7 @@ CREATE PROCEDURE sp_find_productbymanufacturer(procat_id int, subid int, subsubc
     INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.* FROM product p
+    OPEN result SCROLL FOR SELECT p.* FROM product p
         WHERE p.is_visible AND (procat_id = 0 OR p.cat_id = procat_id)
           AND (subid = 0 OR p.sub_cat_id = subid) AND (subsubcatid = 0 OR p.sub_sub_cat_id = subsubcatid)
           AND (min IS NULL OR p.mrp >= min) AND (max IS NULL OR p.mrp <= max)
@@ -104,13 +96,7 @@ BEGIN
           AND (pincode IS NULL OR EXISTS (SELECT 1 FROM vendor_product o JOIN vendor v ON v.vendor_id = o.vendor_id
                                           WHERE o.product_id = p.product_id AND v.zip = pincode))
         ORDER BY p.product_id;
-    status := CASE WHEN EXISTS (SELECT 1 FROM product p
-        WHERE p.is_visible AND (procat_id = 0 OR p.cat_id = procat_id)
-          AND (subid = 0 OR p.sub_cat_id = subid) AND (subsubcatid = 0 OR p.sub_sub_cat_id = subsubcatid)
-          AND (min IS NULL OR p.mrp >= min) AND (max IS NULL OR p.mrp <= max)
-          AND (brandname IS NULL OR p.brand_name = brandname)
-          AND (pincode IS NULL OR EXISTS (SELECT 1 FROM vendor_product o JOIN vendor v ON v.vendor_id = o.vendor_id
-                                          WHERE o.product_id = p.product_id AND v.zip = pincode))) THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;
 
 -- One row per vendor offer at that pincode; a max of 0 means no upper bound.
@@ -118,7 +104,7 @@ CREATE PROCEDURE sp_find_productbypincode(procategid int, prosubcategid int, pro
     pincode int, min int, max int, INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.*, o.vendor_id, o.selling_price, o.discount
+    OPEN result SCROLL FOR SELECT p.*, o.vendor_id, o.selling_price, o.discount
         FROM product p JOIN vendor_product o ON o.product_id = p.product_id
             JOIN vendor v ON v.vendor_id = o.vendor_id
         WHERE p.is_visible AND v.zip = pincode::text AND p.cat_id = procategid
@@ -126,31 +112,20 @@ BEGIN
           AND (prosubsubcategid IS NULL OR p.sub_sub_cat_id = prosubsubcategid)
           AND o.selling_price >= min AND (max = 0 OR o.selling_price <= max)
         ORDER BY o.selling_price, p.product_id;
-    status := CASE WHEN EXISTS (SELECT 1
-        FROM product p JOIN vendor_product o ON o.product_id = p.product_id
-            JOIN vendor v ON v.vendor_id = o.vendor_id
-        WHERE p.is_visible AND v.zip = pincode::text AND p.cat_id = procategid
-          AND (prosubcategid IS NULL OR p.sub_cat_id = prosubcategid)
-          AND (prosubsubcategid IS NULL OR p.sub_sub_cat_id = prosubsubcategid)
-          AND o.selling_price >= min AND (max = 0 OR o.selling_price <= max)) THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_search_tellavan(word varchar, pincode varchar, INOUT status int DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.*, o.vendor_id, o.selling_price, o.discount
+    OPEN result SCROLL FOR SELECT p.*, o.vendor_id, o.selling_price, o.discount
         FROM product p JOIN vendor_product o ON o.product_id = p.product_id
             JOIN vendor v ON v.vendor_id = o.vendor_id
         WHERE p.is_visible AND v.zip = pincode
           AND strpos(lower(concat_ws(' ', p.product_name, p.brand_name, p.product_desc)), lower(word)) > 0
         ORDER BY p.product_id, o.selling_price;
-    status := CASE WHEN EXISTS (SELECT 1
-        FROM product p JOIN vendor_product o ON o.product_id = p.product_id
-            JOIN vendor v ON v.vendor_id = o.vendor_id
-        WHERE p.is_visible AND v.zip = pincode
-          AND strpos(lower(concat_ws(' ', p.product_name, p.brand_name, p.product_desc)), lower(word)) > 0)
-        THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_singleproductdetails(product_id int, INOUT status int DEFAULT NULL,
@@ -158,17 +133,17 @@ CREATE PROCEDURE sp_find_singleproductdetails(product_id int, INOUT status int D
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM product p WHERE p.product_id = product_id) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT p.* FROM product p WHERE p.product_id = product_id;
+    OPEN result SCROLL FOR SELECT p.* FROM product p WHERE p.product_id = product_id;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_find_pincode(pincode varchar, INOUT status int DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM vendor v WHERE v.zip = pincode) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT v.vendor_id, v.first_name, v.last_name, v.city, v.zip
+    OPEN result SCROLL FOR SELECT v.vendor_id, v.first_name, v.last_name, v.city, v.zip
         FROM vendor v WHERE v.zip = pincode ORDER BY v.vendor_id;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_addproductbyvendor(vendorid int, productid int, productname varchar, mrp numeric,
@@ -188,11 +163,11 @@ CREATE PROCEDURE sp_manage_vendor_product(vid int, INOUT status int DEFAULT NULL
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM vendor_product o WHERE o.vendor_id = vid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT o.vendor_product_id, o.vendor_id, o.product_id, o.product_name, o.mrp,
+    OPEN result SCROLL FOR SELECT o.vendor_product_id, o.vendor_id, o.product_id, o.product_name, o.mrp,
             o.discount, o.selling_price, o.group_id, o.vendor_comment, p.brand_name, p.image1_url
         FROM vendor_product o JOIN product p ON p.product_id = o.product_id
         WHERE o.vendor_id = vid ORDER BY o.vendor_product_id;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_update_vendor_product(vendorid int, pid int, sellingprice numeric,
@@ -210,12 +185,10 @@ CREATE PROCEDURE sp_findproduct_category_vendor(vendorid int, pcid int, spid int
     INOUT status int DEFAULT NULL, INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    OPEN result FOR SELECT p.*, o.selling_price, o.discount, o.vendor_comment
+    OPEN result SCROLL FOR SELECT p.*, o.selling_price, o.discount, o.vendor_comment
         FROM product p LEFT JOIN vendor_product o ON o.product_id = p.product_id AND o.vendor_id = vendorid
         WHERE (pcid = 0 OR p.cat_id = pcid) AND (spid = 0 OR p.sub_cat_id = spid)
           AND (sspid = 0 OR p.sub_sub_cat_id = sspid)
         ORDER BY p.product_id;
-    status := CASE WHEN EXISTS (SELECT 1 FROM product p
-        WHERE (pcid = 0 OR p.cat_id = pcid) AND (spid = 0 OR p.sub_cat_id = spid)
-          AND (sspid = 0 OR p.sub_sub_cat_id = sspid)) THEN 1 ELSE 0 END;
+    status := cursor_status(result);
 END $$;

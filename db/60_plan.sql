@@ -33,11 +33,11 @@ CREATE PROCEDURE sp_verify_subscription(vendorid int, INOUT status int DEFAULT N
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM vendor_subscription s WHERE s.vendor_id = vendorid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT s.vendor_id, s.subscribed_on, p.plan_id, p.plan_name, p.amount,
+    OPEN result SCROLL FOR SELECT s.vendor_id, s.subscribed_on, p.plan_id, p.plan_name, p.amount,
             p.commission_pct, p.validity, p.plan_status
         FROM vendor_subscription s JOIN plan p ON p.plan_id = s.plan_id
         WHERE s.vendor_id = vendorid;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_insertvendor_subscription(vendorid int, planid int, INOUT status int DEFAULT NULL)
@@ -82,10 +82,10 @@ CREATE PROCEDURE sp_findbasketby_id(basketid int, INOUT status int DEFAULT NULL,
     INOUT basket refcursor DEFAULT NULL, INOUT items refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM basket b WHERE b.basket_id = basketid) THEN 1 ELSE 0 END;
-    OPEN basket FOR SELECT b.basket_id, b.vendor_id, b.basket_name, b.total_price, b.basket_discount,
+    OPEN basket SCROLL FOR SELECT b.basket_id, b.vendor_id, b.basket_name, b.total_price, b.basket_discount,
             b.basket_amount, b.created_on
         FROM basket b WHERE b.basket_id = basketid;
+    status := cursor_status(basket);
     OPEN items FOR SELECT i.line_no, i.product_id, p.product_name, i.selling_price, i.quantity, i.unit_price
         FROM basket_item i LEFT JOIN product p ON p.product_id = i.product_id
         WHERE i.basket_id = basketid ORDER BY i.line_no;

@@ -19,13 +19,11 @@ CREATE PROCEDURE sp_get_coupon_value(couponcode varchar, customerid int, INOUT s
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM coupon c
+    OPEN result SCROLL FOR SELECT c.coupon_code, c.coupon_desc, c.amount, c.is_combined FROM coupon c
         WHERE c.coupon_code = couponcode AND c.is_active AND now() BETWEEN c.start_date AND c.expiry_date
           AND (SELECT count(*) FROM customer_order o
-               WHERE o.cust_id = customerid AND o.coupon_code = couponcode) < c.no_of_uses)
-        THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT c.coupon_code, c.coupon_desc, c.amount, c.is_combined FROM coupon c
-        WHERE status = 1 AND c.coupon_code = couponcode;
+               WHERE o.cust_id = customerid AND o.coupon_code = couponcode) < c.no_of_uses;
+    status := cursor_status(result);
 END $$;
 
 CREATE PROCEDURE sp_insertcustomerorder(customerid int, vendorid int, addressid int,
@@ -64,10 +62,10 @@ CREATE PROCEDURE sp_showvendororder(vendorid int, INOUT status int DEFAULT NULL,
     INOUT orders refcursor DEFAULT NULL, INOUT items refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer_order o WHERE o.vendor_id = vendorid) THEN 1 ELSE 0 END;
-    OPEN orders FOR SELECT o.*, c.first_name, c.last_name, c.mobile
+    OPEN orders SCROLL FOR SELECT o.*, c.first_name, c.last_name, c.mobile
         FROM customer_order o JOIN customer c ON c.cust_id = o.cust_id
         WHERE o.vendor_id = vendorid ORDER BY o.order_id DESC;
+    status := cursor_status(orders);
     OPEN items FOR SELECT i.order_id, i.line_no, i.product_id, p.product_name, i.selling_price, i.quantity
         FROM order_item i JOIN customer_order o ON o.order_id = i.order_id
             LEFT JOIN product p ON p.product_id = i.product_id
@@ -78,8 +76,8 @@ CREATE PROCEDURE sp_show_customerorder(custid int, INOUT status int DEFAULT NULL
     INOUT orders refcursor DEFAULT NULL, INOUT items refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer_order o WHERE o.cust_id = custid) THEN 1 ELSE 0 END;
-    OPEN orders FOR SELECT o.* FROM customer_order o WHERE o.cust_id = custid ORDER BY o.order_id DESC;
+    OPEN orders SCROLL FOR SELECT o.* FROM customer_order o WHERE o.cust_id = custid ORDER BY o.order_id DESC;
+    status := cursor_status(orders);
     OPEN items FOR SELECT i.order_id, i.line_no, i.product_id, p.product_name, i.selling_price, i.quantity
         FROM order_item i JOIN customer_order o ON o.order_id = i.order_id
             LEFT JOIN product p ON p.product_id = i.product_id
@@ -90,9 +88,9 @@ CREATE PROCEDURE sp_gettransid(customerid int, INOUT status int DEFAULT NULL,
     INOUT result refcursor DEFAULT NULL)
 LANGUAGE plpgsql AS $$
 BEGIN
-    status := CASE WHEN EXISTS (SELECT 1 FROM customer_order o WHERE o.cust_id = customerid) THEN 1 ELSE 0 END;
-    OPEN result FOR SELECT o.order_id, o.net_payment, o.address_id, o.payment_status
+    OPEN result SCROLL FOR SELECT o.order_id, o.net_payment, o.address_id, o.payment_status
         FROM customer_order o WHERE o.cust_id = customerid ORDER BY o.order_id DESC LIMIT 1;
+    status := cursor_status(result);
 END $$;
 
 -- mer_txn is the order id the caller handed to the payment gateway.
