@@ -74,14 +74,13 @@ sealed class TdsSession(TcpClient client, NpgsqlDataSource pg)
 
     void Send(byte[] payload)
     {
-        byte id = 1;
-        for (int at = 0; at < payload.Length || at == 0; at += 4088, id++)
+        for (int at = 0, id = 1; ; at += 4088, id++)
         {
             int size = Math.Min(4088, payload.Length - at);
-            bool last = at + size >= payload.Length;
-            stream.Write(new byte[] { 0x04, (byte)(last ? 1 : 0), (byte)((size + 8) >> 8), (byte)(size + 8), 0, 0, id, 0 });
+            bool last = at + size == payload.Length;
+            stream.Write(new byte[] { 0x04, (byte)(last ? 1 : 0), (byte)((size + 8) >> 8), (byte)(size + 8), 0, 0, (byte)id, 0 });
             stream.Write(payload, at, size);
-            if (last) break;
+            if (last) return;
         }
     }
 
