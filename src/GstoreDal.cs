@@ -42,17 +42,22 @@ namespace GroceryStoredal
             parameterStatus = cmd.Parameters.Add("@status", SqlDbType.Int);
             parameterStatus.Direction = ParameterDirection.Output;
             // The connection must be closed on entry, because Open throws on an already open
-            // connection. If ExecuteNonQuery throws, the Close below is skipped and the connection
-            // stays open.
+            // connection. It is closed again even when the procedure fails.
             conn.Open();
-            cmd.ExecuteNonQuery();
-            // A null status becomes 0. A value above 32767 makes Convert.ToInt16 throw after the
-            // insert has already run.
-            int status = Convert.ToInt16(parameterStatus.Value);
-            // Clearing detaches the parameters from this command once the status has been read.
-            cmd.Parameters.Clear();
-            conn.Close();
-            return status;
+            try
+            {
+                cmd.ExecuteNonQuery();
+                // A null status becomes 0. A value above 32767 makes Convert.ToInt16 throw after the
+                // insert has already run.
+                int status = Convert.ToInt16(parameterStatus.Value);
+                // Clearing detaches the parameters from this command once the status has been read.
+                cmd.Parameters.Clear();
+                return status;
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
         public static ProcStatus FindPincodedal(string Pincode, SqlConnection conn)
         {

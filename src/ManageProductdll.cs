@@ -33,17 +33,22 @@ namespace GroceryStoredal
                // below fails.
                param.Direction = ParameterDirection.Output;
                // Open throws InvalidOperationException if the caller passes a connection that is
-               // already open. If ExecuteNonQuery throws, Close below is skipped and the
-               // connection stays open.
+               // already open. The connection is closed again even when ExecuteNonQuery throws.
                conn.Open();
-               cmd.ExecuteNonQuery();
-               // Output values are only readable after ExecuteNonQuery returns. Convert.ToInt16
-               // throws InvalidCastException if the procedure never sets @status (DBNull), and
-               // OverflowException if the value is outside -32768..32767, though the parameter
-               // itself is a full Int.
-               int status = Convert.ToInt16(param.Value);
-               conn.Close();
-               return status;
+               try
+               {
+                   cmd.ExecuteNonQuery();
+                   // Output values are only readable after ExecuteNonQuery returns. Convert.ToInt16
+                   // throws InvalidCastException if the procedure never sets @status (DBNull), and
+                   // OverflowException if the value is outside -32768..32767, though the parameter
+                   // itself is a full Int.
+                   int status = Convert.ToInt16(param.Value);
+                   return status;
+               }
+               finally
+               {
+                   conn.Close();
+               }
            }
             #endregion
 

@@ -98,10 +98,16 @@ namespace GroceryStoredal
             status.Direction = ParameterDirection.Output;
 
             conn.Open();
-            cmd.ExecuteNonQuery();
-            int result = Convert.ToInt16(status.Value); ;
-            conn.Close();
-            return result;
+            try
+            {
+                cmd.ExecuteNonQuery();
+                int result = Convert.ToInt16(status.Value); ;
+                return result;
+            }
+            finally
+            {
+                conn.Close();
+            }
             #endregion
         }
 

@@ -122,12 +122,18 @@ namespace GroceryStoredal
                 // Open throws if the caller passes an already open connection. The adapter-based
                 // methods tolerate either state.
                 conn.Open();
-                // If ExecuteNonQuery throws, Close is skipped and the connection stays open.
-                cmd.ExecuteNonQuery();
-                // The output is read after execution has completed. A DBNull status becomes 0.
-                int status = Convert.ToInt16(param.Value);
-                conn.Close();
-                return status;
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                    // The output is read after execution has completed. A DBNull status becomes 0.
+                    int status = Convert.ToInt16(param.Value);
+                    return status;
+                }
+                finally
+                {
+                    // Closed even when ExecuteNonQuery throws.
+                    conn.Close();
+                }
         }
 
         /// <summary>
