@@ -1,9 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data;
-using System.Data.SqlClient;
-using System.Data.SqlClient;
 using Utility;
 
 namespace GroceryStoredal
