@@ -17,9 +17,6 @@ namespace GroceryStoredal
            {
 
 
-               // This Constants instance is never read, because the procedure name comes from
-               // CommandText.
-               Constants ObjCon = new Constants();
              SqlCommand cmd = new SqlCommand(CommandText, conn);
                cmd.CommandType = CommandType.StoredProcedure;
                // The parameters are bound by name, so their order here does not matter to the
