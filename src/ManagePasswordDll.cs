@@ -10,10 +10,10 @@ namespace GroceryStoredal
     {
         public static ProcStatus RecoverUserPasswordDll(string email, SqlConnection conn)
         {
-            Constants _SqlHelper = new Constants();
+            Constants _constants = new Constants();
             ProcStatus _objStatus = new ProcStatus();
 
-            SqlCommand cmd = new SqlCommand(_SqlHelper.RecoverCustomerPassword, conn);
+            SqlCommand cmd = new SqlCommand(_constants.RecoverCustomerPassword, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add(new SqlParameter("@email", SqlDbType.NVarChar)).Value = email;
             SqlParameter status = cmd.Parameters.Add("@status", SqlDbType.Int);

@@ -38,9 +38,9 @@ namespace GroceryStoredal
 
         public static ProcStatus verifyUserEmailIdDal(string emailId, SqlConnection conn)
         {
-            Constants _SqlHelper = new Constants();
+            Constants _constants = new Constants();
             ProcStatus _objStatus = new ProcStatus();
-            SqlCommand cmd = new SqlCommand(_SqlHelper.VerifyUserEmail, conn);
+            SqlCommand cmd = new SqlCommand(_constants.VerifyUserEmail, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add(new SqlParameter("@emailId", SqlDbType.VarChar)).Value = emailId;
 
@@ -56,9 +56,9 @@ namespace GroceryStoredal
         }
         public static ProcStatus VerifyProfiledal(string userID, string pass, SqlConnection conn)
         {
-            Constants _SqlHelper = new Constants();
+            Constants _constants = new Constants();
             ProcStatus _objStatus = new ProcStatus();
-            SqlCommand cmd = new SqlCommand(_SqlHelper.VerifyUserProfile, conn);
+            SqlCommand cmd = new SqlCommand(_constants.VerifyUserProfile, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add(new SqlParameter("@userid", SqlDbType.NVarChar)).Value = userID;
             cmd.Parameters.Add(new SqlParameter("@cust_pass", SqlDbType.VarChar)).Value = pass;
@@ -74,8 +74,8 @@ namespace GroceryStoredal
         }
         public static int UpdateCustomerProfileDal(int UserId, string firstname, string lastname, string email, string MobileNo, string alterMobileNo, string AddressType, string addFirst, string addsecond, string addthird, string city, string State, string Zip, string Country, SqlConnection conn)
         {
-            Constants _SqlHelper = new Constants();
-            SqlCommand cmd = new SqlCommand(_SqlHelper.UpdateCustomerProfile, conn);
+            Constants _constants = new Constants();
+            SqlCommand cmd = new SqlCommand(_constants.UpdateCustomerProfile, conn);
             cmd.CommandType = CommandType.StoredProcedure;
 
             #region parameter declaration & values
@@ -114,10 +114,10 @@ namespace GroceryStoredal
         //***************Retreive Customer Profile *******************
         public static ProcStatus RetreiveCustomerProfiledal(int userId, SqlConnection conn)
         {
-            Constants _SqlHelper = new Constants();
+            Constants _constants = new Constants();
             ProcStatus _objstatus = new ProcStatus();
 
-            SqlCommand cmd = new SqlCommand(_SqlHelper.RetreiveCustomerProfile, conn);
+            SqlCommand cmd = new SqlCommand(_constants.RetreiveCustomerProfile, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add(new SqlParameter("@userId", SqlDbType.Int)).Value = userId;
             SqlParameter status = cmd.Parameters.Add("@status", SqlDbType.Int);
@@ -193,10 +193,10 @@ namespace GroceryStoredal
 
         public static ProcStatus DeleteCustomerAddressdal(int userId, int addressid, SqlConnection conn)
         {
-            Constants _SqlHelper = new Constants();
+            Constants _constants = new Constants();
             ProcStatus _objstatus = new ProcStatus();
 
-            SqlCommand cmd = new SqlCommand(_SqlHelper.DeleteCustMultipleAddress, conn);
+            SqlCommand cmd = new SqlCommand(_constants.DeleteCustMultipleAddress, conn);
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.Add(new SqlParameter("@userId", SqlDbType.Int)).Value = userId;
             cmd.Parameters.Add(new SqlParameter("@AddressId", SqlDbType.Int)).Value = addressid;
