@@ -25,13 +25,13 @@ namespace GroceryStoredal
             // The output parameter must be added before Fill. Its value is read only after Fill
             // returns, because output values are set once the procedure's result sets have all
             // been read.
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
             // Convert.ToInt16 throws if the procedure leaves @status as DBNull, since DBNull does
             // not convert to a number. It also overflows on any status outside -32768..32767.
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         /// <summary>
@@ -50,12 +50,12 @@ namespace GroceryStoredal
             // level.
             sqlCmd.Parameters.Add(new SqlParameter("@SubCatname", SqlDbType.NVarChar)).Value = Subcategoryname;
             sqlCmd.Parameters.AddWithValue("@cat_Status", SqlDbType.Bit).Value = IsActive;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
             adaptor.Fill(ret.dsReturnEntity);
-            ret.status = Convert.ToInt16(outputIdParam.Value);
+            ret.status = Convert.ToInt16(outputStatusParam.Value);
 
             return ret;
         }
@@ -69,11 +69,11 @@ namespace GroceryStoredal
             sqlCmd.Parameters.Add(new SqlParameter("@SubCatId", SqlDbType.Int)).Value = SubCatId;
             sqlCmd.Parameters.Add(new SqlParameter("@SubSubCatname", SqlDbType.VarChar)).Value = SubSubcategoryname;
             sqlCmd.Parameters.AddWithValue("@cat_Status", SqlDbType.Bit).Value = IsActive;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus findproductCategorydal(int adminId, SqlConnection conn)
@@ -83,22 +83,22 @@ namespace GroceryStoredal
             SqlCommand sqlCmd = new SqlCommand(ct.findHomeCategory, conn);
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.Add(new SqlParameter("@adminId", SqlDbType.Int)).Value = adminId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
 
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
             adaptor.Fill(ret.dsReturnEntity);
             // The DBNull check must run before Convert.ToInt16, because that conversion throws on
             // DBNull.
-            if (outputIdParam.Value == System.DBNull.Value)
+            if (outputStatusParam.Value == System.DBNull.Value)
             {
                 ret.status = 0; ret.statusmsg = string.Empty;
                 return ret;
             }
             else
             {
-                ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+                ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
                 return ret;
             }
         }
@@ -109,20 +109,20 @@ namespace GroceryStoredal
             SqlCommand sqlCmd = new SqlCommand(ct.findChildCategory, conn);
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.Add(new SqlParameter("@ProCategId", SqlDbType.Int)).Value = ProductCatId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
 
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
             adaptor.Fill(ret.dsReturnEntity);
-            if (outputIdParam.Value == System.DBNull.Value)
+            if (outputStatusParam.Value == System.DBNull.Value)
             {
                 ret.status = 0; ret.statusmsg = string.Empty;
                 return ret;
             }
             else
             {
-                ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+                ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
                 return ret;
             }
         }
@@ -134,20 +134,20 @@ namespace GroceryStoredal
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.Add(new SqlParameter("@ProCategId", SqlDbType.Int)).Value = ProductCatId;
             sqlCmd.Parameters.Add(new SqlParameter("@SubProCategId", SqlDbType.Int)).Value = SubProductCatId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
 
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
             adaptor.Fill(ret.dsReturnEntity);
-            if (outputIdParam.Value == System.DBNull.Value)
+            if (outputStatusParam.Value == System.DBNull.Value)
             {
                 ret.status = 0; ret.statusmsg = string.Empty;
                 return ret;
             }
             else
             {
-                ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+                ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
                 return ret;
             }
         }
@@ -159,11 +159,11 @@ namespace GroceryStoredal
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.Add(new SqlParameter("@ProCategId", SqlDbType.Int)).Value = ProductCatId;
             sqlCmd.Parameters.Add(new SqlParameter("@ProSubCategId", SqlDbType.Int)).Value = ProductSubCategoryId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus findSubSubCategorydal(int ProductCatId, int ProductSubCategoryId, int ProductSubSubCategoryId, SqlConnection conn)
@@ -175,13 +175,13 @@ namespace GroceryStoredal
             sqlCmd.Parameters.Add(new SqlParameter("@ProCategId", SqlDbType.Int)).Value = ProductCatId;
             sqlCmd.Parameters.Add(new SqlParameter("@ProSubCategId", SqlDbType.Int)).Value = ProductSubCategoryId;
             sqlCmd.Parameters.Add(new SqlParameter("@ProSubSubCategId", SqlDbType.Int)).Value = ProductSubSubCategoryId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
 
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
             adaptor.Fill(ret.dsReturnEntity);
-            ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus UpdateCategorydal(int catId, string categoryname, string CatType, bool IsActive, SqlConnection conn)
@@ -195,11 +195,11 @@ namespace GroceryStoredal
             sqlCmd.Parameters.Add(new SqlParameter("@Catname", SqlDbType.NVarChar)).Value = categoryname;
             sqlCmd.Parameters.Add(new SqlParameter("@CatType", SqlDbType.NVarChar)).Value = CatType;
             sqlCmd.Parameters.AddWithValue("@cat_Status", SqlDbType.Bit).Value = IsActive;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus DeleteCategorydal(int catId, int adminId, SqlConnection conn)
@@ -212,11 +212,11 @@ namespace GroceryStoredal
             // adminId is an int but is sent as NVarChar, so the provider passes its string form,
             // for example 42 becomes "42".
             sqlCmd.Parameters.Add(new SqlParameter("@adminId", SqlDbType.NVarChar)).Value = adminId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus UpdateSubCategorydal(int adminid, int catId, int SubCatId, string categoryname, string CatType, bool IsActive, SqlConnection conn)
@@ -231,11 +231,11 @@ namespace GroceryStoredal
             sqlCmd.Parameters.Add(new SqlParameter("@SubCatname", SqlDbType.NVarChar)).Value = categoryname;
             sqlCmd.Parameters.Add(new SqlParameter("@SubCatType", SqlDbType.NVarChar)).Value = CatType;
             sqlCmd.Parameters.AddWithValue("@Subcat_Status", SqlDbType.Bit).Value = IsActive;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus DeleteSubCategorydal(int adminId, int catId, int SubCatId, SqlConnection conn)
@@ -247,11 +247,11 @@ namespace GroceryStoredal
             sqlCmd.Parameters.Add(new SqlParameter("@adminId", SqlDbType.NVarChar)).Value = adminId;
             sqlCmd.Parameters.Add(new SqlParameter("@PCat_Id", SqlDbType.BigInt)).Value = catId;
             sqlCmd.Parameters.Add(new SqlParameter("@SubCatId", SqlDbType.BigInt)).Value = SubCatId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
 
@@ -277,11 +277,11 @@ namespace GroceryStoredal
             // The value given to AddWithValue is overwritten by the string IsActive, so the
             // parameter ends up as NVarChar.
             sqlCmd.Parameters.AddWithValue("@IsActive", SqlDbType.NVarChar).Value = IsActive;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         /// <summary>
@@ -295,11 +295,11 @@ namespace GroceryStoredal
             SqlCommand sqlCmd = new SqlCommand(ct.DeletePlan, conn);
             sqlCmd.CommandType = CommandType.StoredProcedure;
             sqlCmd.Parameters.Add(new SqlParameter("@PlanId", SqlDbType.Int)).Value = PlanId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus UpdateSubSubCategorydal(int adminid, int catId, int SubCatId, int SubSubCatId, string categoryname, string CatType, bool IsActive, SqlConnection conn)
@@ -317,11 +317,11 @@ namespace GroceryStoredal
             // The flag parameter for this level is @SubSubcat_Status, one of three distinct names
             // across the category levels.
             sqlCmd.Parameters.AddWithValue("@SubSubcat_Status", SqlDbType.Bit).Value = IsActive;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus DeleteSubSubCategorydal(int adminId, int catId, int SubCatId, int SubSubCatId, SqlConnection conn)
@@ -334,11 +334,11 @@ namespace GroceryStoredal
             sqlCmd.Parameters.Add(new SqlParameter("@PCat_Id", SqlDbType.BigInt)).Value = catId;
             sqlCmd.Parameters.Add(new SqlParameter("@SubCatId", SqlDbType.BigInt)).Value = SubCatId;
             sqlCmd.Parameters.Add(new SqlParameter("@SubSubCatId", SqlDbType.BigInt)).Value = SubSubCatId;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
         public static ProcStatus loadVariantValueDal(int V_Id, SqlConnection conn)
@@ -350,11 +350,11 @@ namespace GroceryStoredal
             // V_Id is an int sent as NVarChar, so for example 7 reaches the procedure as the
             // string "7".
             sqlCmd.Parameters.Add(new SqlParameter("@V_Id", SqlDbType.NVarChar)).Value = V_Id;
-            SqlParameter outputIdParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
-            outputIdParam.Direction = ParameterDirection.Output;
+            SqlParameter outputStatusParam = sqlCmd.Parameters.Add("@status", System.Data.SqlDbType.Int);
+            outputStatusParam.Direction = ParameterDirection.Output;
             SqlDataAdapter adaptor = new SqlDataAdapter();
             adaptor.SelectCommand = sqlCmd;
-            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputIdParam.Value); ret.statusmsg = string.Empty;
+            adaptor.Fill(ret.dsReturnEntity); ret.status = Convert.ToInt16(outputStatusParam.Value); ret.statusmsg = string.Empty;
             return ret;
         }
     }
