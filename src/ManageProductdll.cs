@@ -39,8 +39,7 @@ namespace GroceryStoredal
                    // throws InvalidCastException if the procedure never sets @status (DBNull), and
                    // OverflowException if the value is outside -32768..32767, though the parameter
                    // itself is a full Int.
-                   int status = Convert.ToInt16(param.Value);
-                   return status;
+                   return Convert.ToInt16(param.Value);
                }
                finally
                {

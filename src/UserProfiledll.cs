@@ -101,8 +101,7 @@ namespace GroceryStoredal
             try
             {
                 cmd.ExecuteNonQuery();
-                int result = Convert.ToInt16(status.Value); ;
-                return result;
+                return Convert.ToInt16(status.Value);
             }
             finally
             {

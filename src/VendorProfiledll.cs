@@ -84,8 +84,7 @@ namespace GroceryStoredal
             ps.status = Convert.ToInt16(param.Value);
             // The direct cast throws InvalidCastException if the procedure leaves @err_message
             // unset, since the value is then DBNull.
-            string errormsg =(string) cmd.Parameters["@err_message"].Value;
-            ps.statusmsg = errormsg;
+            ps.statusmsg = (string)cmd.Parameters["@err_message"].Value;
             return ps;
         }
         /// <summary>
@@ -126,8 +125,7 @@ namespace GroceryStoredal
                 {
                     cmd.ExecuteNonQuery();
                     // The output is read after execution has completed. A DBNull status becomes 0.
-                    int status = Convert.ToInt16(param.Value);
-                    return status;
+                    return Convert.ToInt16(param.Value);
                 }
                 finally
                 {
