@@ -271,7 +271,7 @@ sealed class TdsSession(TcpClient client, NpgsqlDataSource pg)
                 break;
             default:
                 var span = Convert.ToDateTime(v, Inv) - Epoch;
-                if (max == 4) { w.Write((ushort)span.Days); w.Write((ushort)(span.TotalMinutes - span.Days * 1440)); }
+                if (max == 4) { w.Write((ushort)span.Days); w.Write((ushort)(span.TotalMinutes - span.Days * TimeSpan.MinutesPerDay)); }
                 else { w.Write(span.Days); w.Write((uint)Math.Round((span.Ticks - span.Days * TimeSpan.TicksPerDay) * 3 / 100000.0)); }
                 break;
         }
